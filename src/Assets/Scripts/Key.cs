@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Key : MonoBehaviour
+{
+    public int index;
+}

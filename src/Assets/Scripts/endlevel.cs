@@ -1,0 +1,12 @@
+using UnityEngine.SceneManagement;
+using UnityEngine;
+
+public class endlevel : MonoBehaviour
+{
+
+    void Update()
+    {
+        if(Time.timeSinceLevelLoad > 14f)
+        SceneManager.LoadScene("Menu");
+    }
+}
