@@ -56,8 +56,6 @@ public class Component : Object
     public GameObject gameObject { get; internal set; }
     public Transform transform => gameObject.transform;
     public string tag => gameObject.tag;
-
-    public T GetComponent<T>() => gameObject.GetComponent<T>();
 }
 
 public class Behaviour : Component
