@@ -133,8 +133,10 @@ public class ScriptTests
     public void MouseTurnsAndPitchesWithinTheLimitAndCancelTogglesTheCursor()
     {
         Input.axes["Mouse X"] = 1;
-        Run(5);
+        Run(6);
         Assert.Equal(10, player.transform.eulerAngles.y, 3);
+        Run(1, 0.04f);
+        Assert.Equal(12, player.transform.eulerAngles.y, 3);
         Input.axes["Mouse Y"] = 1;
         Run(50);
         Assert.Equal(78, camera.transform.localEulerAngles.x, 3);

@@ -9,6 +9,7 @@ public static class Engine
 {
     internal static List<GameObject> objects = new List<GameObject>();
     static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+    static float fixedTime;
 
     public static void Frame(float seconds)
     {
@@ -16,7 +17,7 @@ public static class Engine
         Time.timeSinceLevelLoad += Time.deltaTime;
         foreach (var behaviour in Behaviours(objects).Where(b => !b.started))
             behaviour.started = Call(behaviour, "Start");
-        if (Time.timeScale > 0)
+        for (fixedTime += Time.deltaTime; fixedTime >= Time.fixedDeltaTime; fixedTime -= Time.fixedDeltaTime)
             Send(objects, "FixedUpdate");
         Touch();
         Send(objects, "Update");

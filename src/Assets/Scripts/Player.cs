@@ -24,6 +24,8 @@ public class Player : MonoBehaviour
     int strafe;
     float vertical;
     float footTimer;
+    float lookX;
+    float lookY;
 
     AudioSource sound;
     public AudioClip[] steps;
@@ -89,6 +91,9 @@ public class Player : MonoBehaviour
             vertical = -grounding;
         }
 
+        lookX += Input.GetAxis("Mouse X") * Time.timeScale;
+        lookY += Input.GetAxis("Mouse Y") * Time.timeScale;
+
         if(forward!=0 || strafe !=0)
         {
             if(footTimer > 0)
@@ -108,11 +113,12 @@ public class Player : MonoBehaviour
         float sped = Time.fixedDeltaTime;
 
         //Turns the player left and right
-        transform.eulerAngles += Vector3.up * Input.GetAxis("Mouse X") * lookSpeed * sped;
+        transform.eulerAngles += Vector3.up * lookX * lookSpeed * sped;
 
         //Looks like the up camera look is separate to the left and right look
         Vector3 backup = new Vector3(cam.localEulerAngles.x, cam.localEulerAngles.y, cam.localEulerAngles.z);
-        cam.localEulerAngles += Vector3.right * Input.GetAxis("Mouse Y") * lookSpeed * sped;
+        cam.localEulerAngles += Vector3.right * lookY * lookSpeed * sped;
+        lookX = lookY = 0;
 
         float s = cam.localEulerAngles.x;
 
