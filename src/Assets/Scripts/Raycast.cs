@@ -24,7 +24,7 @@ public class Raycast : MonoBehaviour
 
     void Update()
     {
-        if (Physics.Raycast(transform.transform.position, transform.forward, out hit, 4))
+        if (Physics.Raycast(transform.position, transform.forward, out hit, 4))
         {
             if (hit.collider.tag == "Note")
             {
@@ -111,7 +111,7 @@ public class Raycast : MonoBehaviour
 
                 if (Input.GetButtonDown("Interact"))
                 {
-                    hit.collider.transform.parent.gameObject.GetComponent<Door>().Open(keys);
+                    door.Open(keys);
                 }
             }
             else
