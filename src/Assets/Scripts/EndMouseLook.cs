@@ -15,7 +15,7 @@ public class EndMouseLook : MonoBehaviour
     void Update()
     {
         float sped = Time.deltaTime;
-        Vector3 backup = new Vector3(transform.localEulerAngles.x, transform.localEulerAngles.y, transform.localEulerAngles.z);
+        Vector3 backup = transform.localEulerAngles;
 
         transform.localEulerAngles += Vector3.right * Input.GetAxis("Mouse Y") * lookSpeed * sped;
         float s = transform.localEulerAngles.x;
@@ -35,7 +35,7 @@ public class EndMouseLook : MonoBehaviour
             }
         }
 
-        backup = new Vector3(transform.localEulerAngles.x, transform.localEulerAngles.y, transform.localEulerAngles.z);
+        backup = transform.localEulerAngles;
         transform.localEulerAngles += Vector3.up * Input.GetAxis("Mouse X") * lookSpeed * sped;
 
 

@@ -116,7 +116,7 @@ public class Player : MonoBehaviour
         transform.eulerAngles += Vector3.up * lookX * lookSpeed * sped;
 
         //Looks like the up camera look is separate to the left and right look
-        Vector3 backup = new Vector3(cam.localEulerAngles.x, cam.localEulerAngles.y, cam.localEulerAngles.z);
+        Vector3 backup = cam.localEulerAngles;
         cam.localEulerAngles += Vector3.right * lookY * lookSpeed * sped;
         lookX = lookY = 0;
 
