@@ -14,42 +14,42 @@ public class EndMouseLook : MonoBehaviour
 
     void Update()
     {
-        float sped = Time.deltaTime;
+        float deltaTime = Time.deltaTime;
         Vector3 backup = transform.localEulerAngles;
 
-        transform.localEulerAngles += Vector3.right * Input.GetAxis("Mouse Y") * lookSpeed * sped;
-        float s = transform.localEulerAngles.x;
+        transform.localEulerAngles += Vector3.right * Input.GetAxis("Mouse Y") * lookSpeed * deltaTime;
+        float angle = transform.localEulerAngles.x;
 
-        if (s > 180)
+        if (angle > 180)
         {
-            if (360 - s > lookLimitX)
+            if (360 - angle > lookLimitX)
             {
                 transform.localEulerAngles = backup;
             }
         }
         else
         {
-            if (s > lookLimitX)
+            if (angle > lookLimitX)
             {
                 transform.localEulerAngles = backup;
             }
         }
 
         backup = transform.localEulerAngles;
-        transform.localEulerAngles += Vector3.up * Input.GetAxis("Mouse X") * lookSpeed * sped;
+        transform.localEulerAngles += Vector3.up * Input.GetAxis("Mouse X") * lookSpeed * deltaTime;
 
 
-        s = transform.localEulerAngles.y;
-        if (s > 180)
+        angle = transform.localEulerAngles.y;
+        if (angle > 180)
         {
-            if (360 - s > lookLimitY)
+            if (360 - angle > lookLimitY)
             {
                 transform.localEulerAngles = backup;
             }
         }
         else
         {
-            if (s > lookLimitY)
+            if (angle > lookLimitY)
             {
                 transform.localEulerAngles = backup;
             }

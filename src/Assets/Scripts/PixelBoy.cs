@@ -18,8 +18,8 @@ public class PixelBoy : MonoBehaviour
 
     void Update()
     {
-        float q = 1f * Camera.main.pixelHeight / Camera.main.pixelWidth;
-        h = Mathf.RoundToInt(w * q);
+        float ratio = 1f * Camera.main.pixelHeight / Camera.main.pixelWidth;
+        h = Mathf.RoundToInt(w * ratio);
     }
 
     void OnRenderImage(RenderTexture source, RenderTexture destination)

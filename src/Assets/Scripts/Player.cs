@@ -110,35 +110,35 @@ public class Player : MonoBehaviour
 
     private void FixedUpdate()
     {
-        float sped = Time.fixedDeltaTime;
+        float deltaTime = Time.fixedDeltaTime;
 
         //Turns the player left and right
-        transform.eulerAngles += Vector3.up * lookX * lookSpeed * sped;
+        transform.eulerAngles += Vector3.up * lookX * lookSpeed * deltaTime;
 
         //Looks like the up camera look is separate to the left and right look
         Vector3 backup = cam.localEulerAngles;
-        cam.localEulerAngles += Vector3.right * lookY * lookSpeed * sped;
+        cam.localEulerAngles += Vector3.right * lookY * lookSpeed * deltaTime;
         lookX = lookY = 0;
 
-        float s = cam.localEulerAngles.x;
+        float angle = cam.localEulerAngles.x;
 
-        if (s > 180)
+        if (angle > 180)
         {
-            if (360 - s > lookLimit)
+            if (360 - angle > lookLimit)
             {
                 cam.localEulerAngles = backup;
             }
         }
         else
         {
-            if (s > lookLimit)
+            if (angle > lookLimit)
             {
                 cam.localEulerAngles = backup;
             }
         }
 
         //this vector is what makes the player move - there is a forward direction and a sideways direction - sprint adds speed to both
-        Vector3 direction = (Vector3.up * vertical + (transform.forward * forward + transform.right * strafe) * sprint * speed) * sped;
+        Vector3 direction = (Vector3.up * vertical + (transform.forward * forward + transform.right * strafe) * sprint * speed) * deltaTime;
         character.Move(direction);
     }
 
