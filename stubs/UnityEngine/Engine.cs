@@ -13,7 +13,7 @@ public static class Engine
 
     public static void Frame(float seconds)
     {
-        Time.frame = seconds;
+        Time.frameTime = seconds;
         Time.timeSinceLevelLoad += Time.deltaTime;
         foreach (var behaviour in Behaviours(objects).Where(b => !b.started))
             behaviour.started = Call(behaviour, "Start");
@@ -72,10 +72,10 @@ public static class Engine
 
 public static class Time
 {
-    internal static float frame;
+    internal static float frameTime;
     public static float timeScale = 1;
     public static float fixedDeltaTime = 0.02f;
-    public static float deltaTime => frame * timeScale;
+    public static float deltaTime => frameTime * timeScale;
     public static float timeSinceLevelLoad { get; internal set; }
 }
 
